@@ -197,7 +197,8 @@ public class efacreceverificardigverci : GXProcedure
       */
       AV11indice = 1;
       // Checks positions 1 to 8. A space counts as a valid character, and positions beyond a
-      // shorter string return an empty substring, which fails the test.
+      // shorter string return an empty substring, which StrCmp takes as equal to a space, so it
+      // passes: executePrivate then pads a 5- to 7-digit number to 8 digits.
       while ( AV11indice < 9 )
       {
          AV8borrar = StringUtil.Substring( AV14StrDocNro, (int)(AV11indice), 1);
