@@ -2,12 +2,12 @@
 -- the form in which the data store writes them.
 CREATE TABLE [IVA] (
   [IvaFecha] DATETIME NOT NULL PRIMARY KEY,
-  [IvaTasaBasica] DECIMAL(5,2) NOT NULL
+  [IvaTasaBasica] DECIMAL(5,2)
 );
 
 CREATE TABLE [FEFactura] (
-  [EmpresaId] BIGINT NOT NULL,
-  [FECabId] BIGINT NOT NULL,
+  [EmpresaId] BIGINT,
+  [FECabId] BIGINT,
   [FECabFechaResumen] DATETIME,
   [FECabEstadoFactura] CHAR(2),
   [FEFechaAlta] DATETIME,
@@ -24,9 +24,9 @@ CREATE TABLE [ResumenPendiente] (
 );
 
 CREATE TABLE [ResumenPendienteHistorico] (
-  [EmpresaId] BIGINT NOT NULL,
-  [ResumenPendienteFecha] DATETIME NOT NULL,
-  [ResumenHisoricoSecuencia] SMALLINT NOT NULL,
+  [EmpresaId] BIGINT,
+  [ResumenPendienteFecha] DATETIME,
+  [ResumenHisoricoSecuencia] SMALLINT,
   [ResumenHistoricoXML] TEXT,
   [ResumenHistoricoEstado] CHAR(2),
   [ResumenHistoricoEnviadoDgi] SMALLINT,
@@ -36,37 +36,37 @@ CREATE TABLE [ResumenPendienteHistorico] (
 );
 
 CREATE TABLE [ResumenPendienteHistoricoMotiv] (
-  [EmpresaId] BIGINT NOT NULL,
-  [ResumenPendienteFecha] DATETIME NOT NULL,
-  [ResumenHisoricoSecuencia] SMALLINT NOT NULL
+  [EmpresaId] BIGINT,
+  [ResumenPendienteFecha] DATETIME,
+  [ResumenHisoricoSecuencia] SMALLINT
 );
 
 CREATE TABLE [Resumen] (
-  [EmpresaId] BIGINT NOT NULL,
-  [RepFechaResumen] DATETIME NOT NULL,
-  [RepSecEnvio] SMALLINT NOT NULL
+  [EmpresaId] BIGINT,
+  [RepFechaResumen] DATETIME,
+  [RepSecEnvio] SMALLINT
 );
 
 CREATE TABLE [ResumenTipoComp] (
-  [EmpresaId] BIGINT NOT NULL,
-  [RepFechaResumen] DATETIME NOT NULL,
-  [RepSecEnvio] SMALLINT NOT NULL
+  [EmpresaId] BIGINT,
+  [RepFechaResumen] DATETIME,
+  [RepSecEnvio] SMALLINT
 );
 
 CREATE TABLE [ResumenTipoCompMontos] (
-  [EmpresaId] BIGINT NOT NULL,
-  [RepFechaResumen] DATETIME NOT NULL,
-  [RepSecEnvio] SMALLINT NOT NULL
+  [EmpresaId] BIGINT,
+  [RepFechaResumen] DATETIME,
+  [RepSecEnvio] SMALLINT
 );
 
 CREATE TABLE [ResumenTipoCompRangoUtil] (
-  [EmpresaId] BIGINT NOT NULL,
-  [RepFechaResumen] DATETIME NOT NULL,
-  [RepSecEnvio] SMALLINT NOT NULL
+  [EmpresaId] BIGINT,
+  [RepFechaResumen] DATETIME,
+  [RepSecEnvio] SMALLINT
 );
 
 CREATE TABLE [ResumenTipoCompRangoAnul] (
-  [EmpresaId] BIGINT NOT NULL,
-  [RepFechaResumen] DATETIME NOT NULL,
-  [RepSecEnvio] SMALLINT NOT NULL
+  [EmpresaId] BIGINT,
+  [RepFechaResumen] DATETIME,
+  [RepSecEnvio] SMALLINT
 );
