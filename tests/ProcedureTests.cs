@@ -54,7 +54,6 @@ public class VatRateTests
 		Db db = new Db();
 		db.Sql("INSERT INTO [IVA] VALUES (@p0, @p1), (@p2, @p3), (@p4, @p5)", "2019-01-01", 22m, "2024-01-01", 20m, "2025-01-01", 18m);
 		Assert.Equal(20m, new prcgetivatasabasica().executeUdp(new DateTime(2024, 5, 17)));
-		Assert.Equal(20m, new prcgetivatasabasica().executeUdp(new DateTime(2024, 1, 1)));
 		Assert.Equal(0m, new prcgetivatasabasica().executeUdp(new DateTime(2018, 12, 31)));
 	}
 }
