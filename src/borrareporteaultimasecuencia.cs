@@ -53,7 +53,8 @@ namespace GeneXus.Programs
 		}
 
 		public short executeUdp( ref long aP0_EmpresaID ,
-								 ref DateTime aP1_RepFechaResumen )
+								 ref DateTime aP1_RepFechaResumen ,
+								 short aP2_ResumenHisoricoSecuencia )
 		{
 			this.AV10EmpresaID = aP0_EmpresaID;
 			this.AV14RepFechaResumen = aP1_RepFechaResumen;

@@ -116,9 +116,11 @@ public class efacreceverificardigverci : GXProcedure
          if (returnInSub) { cleanup(); return; }
          if ( AV17Resultado )
          {
-            // The number is left-padded to 8 digits, with the last digit as the check digit. For
-            // example, "12345" has a value of at most 99999 and becomes "00012345".
+            // The number is written again from its value, then left-padded to 8 digits, with the
+            // last digit as the check digit. For example, "12345" and "012345" have a value of at
+            // most 99999 and become "00012345".
             AV12Nro = (int)(NumberUtil.Val( AV14StrDocNro, "."));
+            AV14StrDocNro = AV12Nro.ToString();
             if ( AV12Nro <= 99999 )
             {
                AV14StrDocNro = StringUtil.Concat( "000", AV14StrDocNro, "");

@@ -12,6 +12,8 @@ public class CheckDigitTests
 	{
 		Assert.True(Valid("12345672"));
 		Assert.True(Valid("1234561"));
+		// Padded by its value, so a leading zero is not counted twice.
+		Assert.True(Valid("01234561"));
 	}
 
 	[Fact]

@@ -55,6 +55,16 @@ public class ReportCleanupTests
 	}
 
 	[Fact]
+	public void TheUdpFormTakesTheSequenceAndReturnsIt( )
+	{
+		Db db = Reports();
+		long company = 1;
+		DateTime date = new DateTime(2024, 5, 17);
+		Assert.Equal(3, new borrareporteaultimasecuencia().executeUdp(ref company, ref date, 3));
+		AssertOnlySendFourOfTheDayIsGone(db);
+	}
+
+	[Fact]
 	public void ASubmitDoesTheSameWorkInTheBackgroundOnTheCallersDatabase( )
 	{
 		Db db = Reports();
