@@ -195,7 +195,7 @@ public class efacreceverificardigverci : GXProcedure
    protected void S1151( )
    {
       /* 
-       Primero comprueba que sean n??meros los 8 d??gitos del documento
+       Primero comprueba que sean números los 8 dígitos del documento
       */
       AV11indice = 1;
       // Checks positions 1 to 8. A space counts as a valid character, and positions beyond a
