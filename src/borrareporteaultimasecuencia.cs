@@ -63,7 +63,6 @@ namespace GeneXus.Programs
 			executePrivate();
 			aP0_EmpresaID=this.AV10EmpresaID;
 			aP1_RepFechaResumen=this.AV14RepFechaResumen;
-			aP2_ResumenHisoricoSecuencia=this.AV21ResumenHisoricoSecuencia;
 			return AV21ResumenHisoricoSecuencia ;
 		}
 
@@ -184,10 +183,6 @@ namespace GeneXus.Programs
 		private long AV10EmpresaID ;
 		private DateTime AV14RepFechaResumen ;
 		private short AV21ResumenHisoricoSecuencia ;
-		private short A214ResumenPendienteSecuencia ;
-		private long aP0_EmpresaID ;
-		private DateTime aP1_RepFechaResumen ;
-		private short aP2_ResumenHisoricoSecuencia ;
 		private IDataStoreProvider pr_default ;
 	}
 

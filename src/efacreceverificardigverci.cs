@@ -63,7 +63,6 @@ public class efacreceverificardigverci : GXProcedure
       this.AV17Resultado = false ;
       initialize();
       executePrivate();
-      aP1_Resultado=this.AV17Resultado;
       return AV17Resultado ;
    }
 
@@ -251,7 +250,6 @@ public class efacreceverificardigverci : GXProcedure
    protected short AV13Resto ;
    protected short AV16Xdig ;
    protected short AV11indice ;
-   protected bool aP1_Resultado ;
    protected int AV12Nro ;
    protected string AV10DocNro ;
    protected string AV14StrDocNro ;

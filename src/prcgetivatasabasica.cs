@@ -49,7 +49,6 @@ namespace GeneXus.Programs
 			this.AV9IvaTasaBasica = 0 ;
 			initialize();
 			executePrivate();
-			aP1_IvaTasaBasica=this.AV9IvaTasaBasica;
 			return AV9IvaTasaBasica ;
 		}
 
@@ -122,7 +121,6 @@ namespace GeneXus.Programs
 
 		public override void initialize( )
 		{
-			scmdbuf = "";
 			// These one-element buffers receive the fetched columns. The data store writes into
 			// them, so they must exist before the provider is built.
 			P001F2_A226IvaFecha = new DateTime[] {DateTime.MinValue} ;
@@ -139,7 +137,6 @@ namespace GeneXus.Programs
 		}
 
 		private short AV12GXLvl1 ;
-		private string scmdbuf ;
 		private DateTime AV8IVAFecha ;
 		private decimal AV9IvaTasaBasica ;
 		private decimal A227IvaTasaBasica ;
@@ -148,7 +145,6 @@ namespace GeneXus.Programs
 		private IDataStoreProvider pr_default ;
 		private DateTime[] P001F2_A226IvaFecha ;
 		private decimal[] P001F2_A227IvaTasaBasica ;
-		private decimal aP1_IvaTasaBasica ;
 	}
 
 	public class prcgetivatasabasica__default : DataStoreHelperBase, IDataStoreHelper

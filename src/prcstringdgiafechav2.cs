@@ -10,7 +10,6 @@ namespace GeneXus.Programs
 	{
 		private DateTime AV9FechaHora ;
 		private string AV8fechaHoraString ;
-		private DateTime aP1_FechaHora ;
 		public prcstringdgiafechav2( )
 		{
 			context = new GxContext( );
@@ -47,7 +46,6 @@ namespace GeneXus.Programs
 			this.AV9FechaHora = DateTime.MinValue ;
 			initialize();
 			executePrivate();
-			aP1_FechaHora=this.AV9FechaHora;
 			return AV9FechaHora ;
 		}
 
