@@ -133,7 +133,6 @@ namespace GeneXus.Programs
 			pr_default.execute(7, new Object[] {AV21ResumenHisoricoSecuencia, AV10EmpresaID, AV14RepFechaResumen});
 			pr_default.close(7);
 			dsDefault.SmartCacheProvider.SetUpdated("ResumenPendiente") ;
-			dsDefault.SmartCacheProvider.SetUpdated("ResumenPendiente") ;
 			// All deletes and the update are committed here together, after the last statement.
 			context.CommitDataStores( "BorraReporteAUltimaSecuencia");
 			cleanup();
