@@ -79,7 +79,7 @@ namespace GeneXus.Programs
 			objborrareporteaultimasecuencia.initialize();
 			// The work runs on a thread pool thread on a new instance. The caller does not wait,
 			// and the arguments are copied back from this instance unchanged.
-			System.Threading.ThreadPool.QueueUserWorkItem( new System.Threading.WaitCallback(executePrivateCatch),(Object) objborrareporteaultimasecuencia);
+			System.Threading.ThreadPool.QueueUserWorkItem( new System.Threading.WaitCallback(executePrivateCatch),objborrareporteaultimasecuencia);
 			aP0_EmpresaID=this.AV10EmpresaID;
 			aP1_RepFechaResumen=this.AV14RepFechaResumen;
 			aP2_ResumenHisoricoSecuencia=this.AV21ResumenHisoricoSecuencia;

@@ -99,7 +99,7 @@ public class efacreceverificardigverci : GXProcedure
       AV17Resultado = false;
       // Accepted inputs are 5 to 8 characters long and have a nonzero numeric value of at most
       // 99999999. Anything else leaves Resultado false.
-      if ( ( NumberUtil.Val( AV10DocNro, ".") > Convert.ToDecimal( 99999999 )) || ( NumberUtil.Val( AV10DocNro, ".") == Convert.ToDecimal( 0 )) || ( StringUtil.Len( AV10DocNro) > 8 ) || ( StringUtil.Len( AV10DocNro) < 5 ) )
+      if ( ( NumberUtil.Val( AV10DocNro, ".") > 99999999) || ( NumberUtil.Val( AV10DocNro, ".") == 0) || ( StringUtil.Len( AV10DocNro) > 8 ) || ( StringUtil.Len( AV10DocNro) < 5 ) )
       {
          cleanup();
          /* 
@@ -159,7 +159,7 @@ public class efacreceverificardigverci : GXProcedure
             /* 
              Numero de Verificación
             */
-            AV9cociente = (short)(NumberUtil.Int( (long)(AV15Suma/ (decimal)(10))));
+            AV9cociente = (short)(NumberUtil.Int( AV15Suma/ 10m));
             // Resto is Suma modulo 10. For a sum of 148 the remainder is 8, so the check digit is
             // 10-8 = 2, and a remainder of 0 gives a check digit of 0.
             AV13Resto = (short)(AV15Suma-AV9cociente*10);
@@ -178,10 +178,10 @@ public class efacreceverificardigverci : GXProcedure
                AV16Xdig = AV13Resto;
             }
             AV17Resultado = false;
-            if ( ( Convert.ToDecimal(AV16Xdig) == NumberUtil.Val( StringUtil.Substring( AV14StrDocNro, 8, 1), ".") ) )
+            if ( ( AV16Xdig == NumberUtil.Val( StringUtil.Substring( AV14StrDocNro, 8, 1), ".") ) )
             {
                // Even with a matching digit, values of 90000000 and above are rejected.
-               if ( ( NumberUtil.Val( StringUtil.Substring( AV10DocNro, 1, 8), ".") < Convert.ToDecimal( 90000000 )) && ( NumberUtil.Val( StringUtil.Substring( AV10DocNro, 1, 8), ".") != Convert.ToDecimal( 0 )) )
+               if ( ( NumberUtil.Val( StringUtil.Substring( AV10DocNro, 1, 8), ".") < 90000000) && ( NumberUtil.Val( StringUtil.Substring( AV10DocNro, 1, 8), ".") != 0) )
                {
                   AV17Resultado = true;
                }
@@ -202,7 +202,7 @@ public class efacreceverificardigverci : GXProcedure
       // passes: executePrivate then pads a 5- to 7-digit number to 8 digits.
       while ( AV11indice < 9 )
       {
-         AV8borrar = StringUtil.Substring( AV14StrDocNro, (int)(AV11indice), 1);
+         AV8borrar = StringUtil.Substring( AV14StrDocNro, AV11indice, 1);
          if ( ( StringUtil.StrCmp(AV8borrar, "0") != 0 ) && ( StringUtil.StrCmp(AV8borrar, "1") != 0 ) && ( StringUtil.StrCmp(AV8borrar, "2") != 0 ) && ( StringUtil.StrCmp(AV8borrar, "3") != 0 ) && ( StringUtil.StrCmp(AV8borrar, "4") != 0 ) && ( StringUtil.StrCmp(AV8borrar, "5") != 0 ) && ( StringUtil.StrCmp(AV8borrar, "6") != 0 ) && ( StringUtil.StrCmp(AV8borrar, "7") != 0 ) && ( StringUtil.StrCmp(AV8borrar, "8") != 0 ) && ( StringUtil.StrCmp(AV8borrar, "9") != 0 ) && ( StringUtil.StrCmp(AV8borrar, " ") != 0 ) )
          {
             // returnInSub makes the caller stop before padding and computing the check digit.

@@ -6,7 +6,7 @@ namespace GeneXus.Programs {
 		/// <summary>
 		/// Parameterless constructor only runs the base DataStoreHelperBase setup.
 		/// </summary>
-		public facturaelectronica_bc__default(): base()
+		public facturaelectronica_bc__default()
 		{
 		}
 	}

@@ -61,7 +61,7 @@ namespace GeneXus.Programs
 			objprcgetivatasabasica.AV9IvaTasaBasica = 0 ;
 			objprcgetivatasabasica.context.SetSubmitInitialConfig(context);
 			objprcgetivatasabasica.initialize();
-			System.Threading.ThreadPool.QueueUserWorkItem( new System.Threading.WaitCallback(executePrivateCatch),(Object) objprcgetivatasabasica);
+			System.Threading.ThreadPool.QueueUserWorkItem( new System.Threading.WaitCallback(executePrivateCatch),objprcgetivatasabasica);
 			aP1_IvaTasaBasica=this.AV9IvaTasaBasica;
 		}
 
@@ -93,7 +93,7 @@ namespace GeneXus.Programs
 				AV12GXLvl1 = 1 ;
 				AV9IvaTasaBasica = A227IvaTasaBasica ;
 				/* Exiting from a For First loop. */
-				if (true) break;
+				break;
 			}
 			pr_default.close(0);
 			// When no rate starts on or before the date, 0 is returned. Callers cannot tell this

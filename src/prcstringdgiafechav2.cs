@@ -58,7 +58,7 @@ namespace GeneXus.Programs
 			objprcstringdgiafechav2.AV9FechaHora = DateTime.MinValue ;
 			objprcstringdgiafechav2.context.SetSubmitInitialConfig(context);
 			objprcstringdgiafechav2.initialize();
-			ThreadPool.QueueUserWorkItem( new WaitCallback(executePrivateCatch),(Object) objprcstringdgiafechav2);
+			ThreadPool.QueueUserWorkItem( new WaitCallback(executePrivateCatch),objprcstringdgiafechav2);
 			aP1_FechaHora=this.AV9FechaHora;
 		}
 
