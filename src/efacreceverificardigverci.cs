@@ -202,8 +202,8 @@ public class efacreceverificardigverci : GXProcedure
       // passes: executePrivate then pads a 5- to 7-digit number to 8 digits.
       while ( AV11indice < 9 )
       {
-         AV8borrar = StringUtil.Substring( AV14StrDocNro, AV11indice, 1);
-         if ( ( StringUtil.StrCmp(AV8borrar, "0") != 0 ) && ( StringUtil.StrCmp(AV8borrar, "1") != 0 ) && ( StringUtil.StrCmp(AV8borrar, "2") != 0 ) && ( StringUtil.StrCmp(AV8borrar, "3") != 0 ) && ( StringUtil.StrCmp(AV8borrar, "4") != 0 ) && ( StringUtil.StrCmp(AV8borrar, "5") != 0 ) && ( StringUtil.StrCmp(AV8borrar, "6") != 0 ) && ( StringUtil.StrCmp(AV8borrar, "7") != 0 ) && ( StringUtil.StrCmp(AV8borrar, "8") != 0 ) && ( StringUtil.StrCmp(AV8borrar, "9") != 0 ) && ( StringUtil.StrCmp(AV8borrar, " ") != 0 ) )
+         AV8Caracter = StringUtil.Substring( AV14StrDocNro, AV11indice, 1);
+         if ( ( StringUtil.StrCmp(AV8Caracter, "0") != 0 ) && ( StringUtil.StrCmp(AV8Caracter, "1") != 0 ) && ( StringUtil.StrCmp(AV8Caracter, "2") != 0 ) && ( StringUtil.StrCmp(AV8Caracter, "3") != 0 ) && ( StringUtil.StrCmp(AV8Caracter, "4") != 0 ) && ( StringUtil.StrCmp(AV8Caracter, "5") != 0 ) && ( StringUtil.StrCmp(AV8Caracter, "6") != 0 ) && ( StringUtil.StrCmp(AV8Caracter, "7") != 0 ) && ( StringUtil.StrCmp(AV8Caracter, "8") != 0 ) && ( StringUtil.StrCmp(AV8Caracter, "9") != 0 ) && ( StringUtil.StrCmp(AV8Caracter, " ") != 0 ) )
          {
             // returnInSub makes the caller stop before padding and computing the check digit.
             AV17Resultado = false;
@@ -241,7 +241,7 @@ public class efacreceverificardigverci : GXProcedure
    public override void initialize( )
    {
       AV14StrDocNro = "";
-      AV8borrar = "";
+      AV8Caracter = "";
       context.Gx_err = 0;
    }
 
@@ -253,7 +253,7 @@ public class efacreceverificardigverci : GXProcedure
    protected int AV12Nro ;
    protected string AV10DocNro ;
    protected string AV14StrDocNro ;
-   protected string AV8borrar ;
+   protected string AV8Caracter ;
    protected bool AV17Resultado ;
    protected bool returnInSub ;
 }

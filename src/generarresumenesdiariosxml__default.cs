@@ -28,8 +28,8 @@ public class generarresumenesdiariosxml__default : DataStoreHelperBase, IDataSto
    {
       String sWhereString = "";
       String scmdbuf;
-      short[] GXv_int50 = new short[1] ;
-      Object[] GXv_Object51 = new Object[2] ;
+      short[] skipFlags = new short[1] ;
+      Object[] dynamicStatement = new Object[2] ;
       scmdbuf = "SELECT [ResumenPendienteGenerar], [ResumenPendienteFecha], [EmpresaId] FROM [ResumenPendiente] WITH (NOLOCK)";
       scmdbuf = scmdbuf + " WHERE ([ResumenPendienteGenerar] = 1)";
       // DateTime.MinValue means no date filter. In that case the condition is left out and the
@@ -42,14 +42,14 @@ public class generarresumenesdiariosxml__default : DataStoreHelperBase, IDataSto
       {
          // A flag of 1 tells setParameters to skip this parameter. Without it the driver would
          // bind a value that the SQL text has no placeholder for.
-         GXv_int50[0] = 1;
+         skipFlags[0] = 1;
       }
       scmdbuf = scmdbuf + sWhereString;
       // The order follows the WHERE key, so rows for each date come out grouped by company.
       scmdbuf = scmdbuf + " ORDER BY [ResumenPendienteGenerar], [ResumenPendienteFecha], [EmpresaId]";
-      GXv_Object51[0] = scmdbuf;
-      GXv_Object51[1] = GXv_int50;
-      return GXv_Object51 ;
+      dynamicStatement[0] = scmdbuf;
+      dynamicStatement[1] = skipFlags;
+      return dynamicStatement ;
    }
 
    protected Object[] conditional_P004V4(IGxContext context, DateTime AV19parmResumenPendienteFecha
@@ -60,8 +60,8 @@ public class generarresumenesdiariosxml__default : DataStoreHelperBase, IDataSto
    {
       String sWhereString = "";
       String scmdbuf;
-      short[] GXv_int53 = new short[2] ;
-      Object[] GXv_Object54 = new Object[2] ;
+      short[] skipFlags = new short[2] ;
+      Object[] dynamicStatement = new Object[2] ;
       scmdbuf = "SELECT [EmpresaId], [ResumenPendienteFecha], [ResumenPendienteGenerar], [ResumenPendienteSecuencia], [ResumenPendienteErrorAlGenerar] FROM [ResumenPendiente] WITH (NOLOCK)";
       scmdbuf = scmdbuf + " WHERE ([ResumenPendienteGenerar] = 1)";
       // The filters are optional and independent. A zero company id or a MinValue date each drops
@@ -73,7 +73,7 @@ public class generarresumenesdiariosxml__default : DataStoreHelperBase, IDataSto
       }
       else
       {
-         GXv_int53[0] = 1;
+         skipFlags[0] = 1;
       }
       // Zero is the "all companies" sentinel, so a real company id of 0 can never be selected on
       // its own here.
@@ -83,13 +83,13 @@ public class generarresumenesdiariosxml__default : DataStoreHelperBase, IDataSto
       }
       else
       {
-         GXv_int53[1] = 1;
+         skipFlags[1] = 1;
       }
       scmdbuf = scmdbuf + sWhereString;
       scmdbuf = scmdbuf + " ORDER BY [ResumenPendienteGenerar], [ResumenPendienteFecha], [EmpresaId]";
-      GXv_Object54[0] = scmdbuf;
-      GXv_Object54[1] = GXv_int53;
-      return GXv_Object54 ;
+      dynamicStatement[0] = scmdbuf;
+      dynamicStatement[1] = skipFlags;
+      return dynamicStatement ;
    }
 
    /// <summary>
